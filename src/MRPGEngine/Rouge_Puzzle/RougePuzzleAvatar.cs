@@ -1,0 +1,372 @@
+using System;
+using System.Collections.Generic;
+
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+
+namespace MRPG.RougePuzzle
+{
+    public class RougePuzzleAvatar : MRPGDrawableObject
+    {
+        private Animate animation;
+        public Animate Animation
+        {
+            get { return animation; }
+            set { animation = value; }
+        }
+
+        private bool moving;
+        public bool Moving
+        {
+            get 
+            {
+                return moving;
+            }
+            set
+            {
+                moving = value;
+            }
+        }
+
+        private RougePuzzleDirection direction;
+        public RougePuzzleDirection Direction
+        {
+            get
+            {
+                return direction;
+            }
+            set
+            {
+                direction = value;
+            }
+        }
+
+        public new Vector2 Position
+        {
+            get
+            {
+                return j;
+            }
+            set
+            {
+                j = value;
+            }
+        }
+
+        private float movementSpeed;
+        public float MovementSpeed
+        {
+            get
+            {
+                return movementSpeed;
+            }
+            set
+            {
+                movementSpeed = value;
+            }
+        }
+
+        private float speedMultiply;
+        public float SpeedMultiply
+        {
+            get { return speedMultiply; }
+            set { speedMultiply = value; }
+        }
+
+        private float snapDistance;
+
+        private RougePuzzleAvatarType typeOfAvatar;
+        public RougePuzzleAvatarType Type
+        {
+            get { return typeOfAvatar; }
+        }
+
+        private RougePuzzleColor colorOfAvatar;
+        public RougePuzzleColor ColorOfAvatar
+        {
+            get { return colorOfAvatar; }
+        }
+
+        private SVector2 mapPosition;
+        public SVector2 MapPosition
+        {
+            get { return mapPosition; }
+            set { mapPosition = value; }
+        }
+
+        private SVector2 mapPositionPotential;
+        public SVector2 MapPositionPotential
+        {
+            get { return mapPositionPotential; }
+            set { mapPositionPotential = value; }
+        }
+
+        private Vector2 positionToMoveTo;
+        public Vector2 PositionToMoveTo
+        {
+            set { positionToMoveTo = value; }
+        }
+
+        private bool slidingOnIce;
+        public bool SlidingOnIce
+        {
+            get
+            {
+                return slidingOnIce;
+            }
+            set
+            {
+                slidingOnIce = value;
+            }
+        }
+
+        private bool alive;
+        public bool Alive
+        {
+            get
+            {
+                return alive;
+            }
+            set
+            {
+                alive = value;
+            }
+        }
+
+
+        private int puzzleMovementPriority;
+        public int PuzzleMovementPriority
+        {
+            get { return puzzleMovementPriority; }
+        }
+
+        private bool stayThisTurn;
+        public bool StayThisTurn
+        {
+            get
+            {
+                return stayThisTurn;
+            }
+            set
+            {
+                stayThisTurn = value;
+            }
+        }
+
+        public RougePuzzleAvatar(Scene s, RougePuzzleAvatarType avatarType, string image, SVector2 imageTiles, Vector2 pos, SVector2 mapPos, float speed, float snap, int[][] animations)
+        {
+            Owner = s;
+
+            // loads the texture
+            Texture2D imageHolder = Owner.LoadTexture(image);
+            sprite = new SpriteSheet(imageHolder, imageTiles);
+
+            j = pos;
+            visibility = 1f;
+            visible = true;
+            rotation = 0f;
+            k = Vector2.One;
+            animation = new Animate(animations, 10, false);
+            movementSpeed = speed;
+            snapDistance = snap;
+            moving = false;
+            typeOfAvatar = avatarType;
+            mapPosition = mapPos;
+            mapPositionPotential = mapPos;
+            slidingOnIce = false;
+            alive = true;
+
+            InitializeDraw();
+        }
+
+        public RougePuzzleAvatar(Scene s, RougePuzzleAvatarType avatarType, RougePuzzleColor color, string image, SVector2 imageTiles, Vector2 pos, SVector2 mapPos, float speed, float snap, int[][] animations)
+        {
+            Owner = s;
+
+            // loads the texture
+            Texture2D imageHolder = Owner.LoadTexture(image);
+            sprite = new SpriteSheet(imageHolder, imageTiles);
+
+            j = pos;
+            visibility = 1f;
+            visible = true;
+            rotation = 0f;
+            k = Vector2.One;
+            animation = new Animate(animations, 10, false);
+            movementSpeed = speed;
+            snapDistance = snap;
+            moving = false;
+            typeOfAvatar = avatarType;
+            colorOfAvatar = color;
+            mapPosition = mapPos;
+            mapPositionPotential = mapPos;
+            slidingOnIce = false;
+            alive = true;
+
+            InitializeDraw();
+        }
+
+        public override void Process()
+        {
+            if (moving == true)
+            {
+                // move to right
+                if (j.X < positionToMoveTo.X)
+                {
+                    // snap
+                    float distanceSnap = positionToMoveTo.X - j.X;
+                    if (distanceSnap <= snapDistance)
+                    {
+                        j.X = positionToMoveTo.X;
+                    }
+                    else
+                    {
+                        j.X += (movementSpeed * speedMultiply);
+                    }
+
+                    // set to exact position
+                    if (j.X >= positionToMoveTo.X)
+                    {
+                        j.X = positionToMoveTo.X;
+                    }
+                }
+                // move to left
+                else
+                {
+                    // snap
+                    float distanceSnap = j.X - positionToMoveTo.X;
+                    if (distanceSnap <= snapDistance)
+                    {
+                        j.X = positionToMoveTo.X;
+                    }
+                    else
+                    {
+                        j.X -= (movementSpeed * speedMultiply);
+                    }
+
+                    // set to exact position
+                    if (j.X <= positionToMoveTo.X)
+                    {
+                        j.X = positionToMoveTo.X;
+                    }
+                }
+
+                // move down
+                if (j.Y < positionToMoveTo.Y)
+                {
+                    // snap
+                    float distanceSnap = positionToMoveTo.Y - j.Y;
+                    if (distanceSnap <= snapDistance)
+                    {
+                        j.Y = positionToMoveTo.Y;
+                    }
+                    else
+                    {
+                        j.Y += (movementSpeed * speedMultiply);
+                    }
+
+                    // set to exact position
+                    if (j.Y >= positionToMoveTo.Y)
+                    {
+                        j.Y = positionToMoveTo.Y;
+                    }
+                }
+                // move up
+                else
+                {
+                    // snap
+                    float distanceSnap = j.Y - positionToMoveTo.Y;
+                    if (distanceSnap <= snapDistance)
+                    {
+                        j.Y = positionToMoveTo.Y;
+                    }
+                    else
+                    {
+                        j.Y -= (movementSpeed * speedMultiply);
+                    }
+
+                    // set to exact position
+                    if (j.Y <= positionToMoveTo.Y)
+                    {
+                        j.Y = positionToMoveTo.Y;
+                    }
+                }
+
+
+
+                // if they match
+                if (j.Equals(positionToMoveTo))
+                {
+                    moving = false;
+                    animation.Pause();
+                }
+            }
+
+            if (alive == false)
+            {
+                visibility -= 0.01f;
+
+                if (visibility <= 0)
+                {
+                    visibility = 0;
+                }
+            }
+        }
+
+        public override void Draw(SpriteBatch spriteBatch)
+        {
+            if (visible == true)
+            {
+                (sprite).Draw(spriteBatch, animation.AnimateSprite(), j, Color.White * visibility, 0f, Vector2.One);
+            }
+        }
+
+        public override void PreRender()
+        {
+        }
+
+        public void SetMovementPriority(int priority)
+        {
+            puzzleMovementPriority = priority;
+        }
+    }
+
+    public class SortRougePuzzleAvatarMovePriority : IComparer<RougePuzzleAvatar>
+    {
+        public int Compare(RougePuzzleAvatar a, RougePuzzleAvatar b)
+        {
+            if (a.PuzzleMovementPriority > b.PuzzleMovementPriority)
+            {
+                return 1;
+            }
+            else if (a.PuzzleMovementPriority < b.PuzzleMovementPriority)
+            {
+                return -1;
+            }
+            else
+            {
+                return 0;
+            }
+        }
+    }
+
+    public class SortRougePuzzleAvatarMovePriorityReverse : IComparer<RougePuzzleAvatar>
+    {
+        public int Compare(RougePuzzleAvatar a, RougePuzzleAvatar b)
+        {
+            if (a.PuzzleMovementPriority > b.PuzzleMovementPriority)
+            {
+                return -1;
+            }
+            else if (a.PuzzleMovementPriority < b.PuzzleMovementPriority)
+            {
+                return 1;
+            }
+            else
+            {
+                return 0;
+            }
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace MRPG.RougePuzzle
+{
+    public class RougePuzzleEvent
+    {
+        private RougePuzzleController Controller;
+        private RougePuzzleEventType Type;
+
+        private bool Activated;
+        private string Scene;
+
+        public RougePuzzleEvent(RougePuzzleController controller, RougePuzzleEventType type, string scene)
+        {
+            Controller = controller;
+            Type = type;
+            this.Scene = scene;
+        }
+
+        public void Activate()
+        {
+            if (Activated == false)
+            {
+                Activated = true;
+                switch (Type)
+                {
+                    default:
+                        {
+                            break;
+                        }
+
+                    case RougePuzzleEventType.Dialogue:
+                        {
+                            PlayerManager.PlayerAlpha.ChangeSceneActivity(PlayerManager.PlayerAlpha.ActiveScenes.FirstOrDefault(n => n.Name == Controller.Owner.Name), false);
+                            List<Player> alpha = new List<Player>();
+                            alpha.Add(PlayerManager.PlayerAlpha);
+                            List<int> def = new List<int>();
+                            def.Add(0);
+                            SceneToLoad ball = new SceneToLoad(this.Scene, alpha, def, true);
+                            GameManager.ScenesToLoad.Add(ball);
+                            break;
+                        }
+
+                    case RougePuzzleEventType.Exit:
+                        {
+                            PlayerManager.PlayerAlpha.ChangeSceneActivity(PlayerManager.PlayerAlpha.ActiveScenes.FirstOrDefault(n => n.Name == Controller.Owner.Name), false);
+                            List<Player> alpha = new List<Player>();
+                            alpha.Add(PlayerManager.PlayerAlpha);
+                            List<int> def = new List<int>();
+                            def.Add(0);
+                            SceneToLoad ball = new SceneToLoad(this.Scene, alpha, def, true);
+                            GameManager.ScenesToLoad.Add(ball);
+                            break;
+                        }
+                }
+            }
+        }
+    }
+}
