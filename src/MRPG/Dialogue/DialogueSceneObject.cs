@@ -20,9 +20,9 @@ namespace MRPG.Dialogue
             Texture2D imageHolder = Owner.LoadTexture(image);
             sprite = new SpriteSheet(imageHolder, new SVector2(1, 1));
 
-            j = pos;
+            position = pos;
             rotation = rot;
-            k = size;
+            scale = size;
             visibility = 1f;
             visible = true;
             color = Color.White;
@@ -61,7 +61,7 @@ namespace MRPG.Dialogue
         {
             if (visible == true)
             {
-                (sprite).Draw(spriteBatch, 0, j, color * visibility, rotation, k);
+                (sprite).Draw(spriteBatch, 0, position, color * visibility, rotation, scale);
             }
         }
 

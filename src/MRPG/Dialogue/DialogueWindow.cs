@@ -38,9 +38,9 @@ namespace MRPG.Dialogue
             Texture2D imageHolder = Owner.LoadTexture(image);
             sprite = new SpriteSheet(imageHolder, new SVector2(1, 1));
 
-            j = pos;
+            position = pos;
             rotation = 0f;
-            k = Vector2.One;
+            scale = Vector2.One;
             color = Color.White;
             visibility = 1f;
             visible = false;
@@ -68,9 +68,9 @@ namespace MRPG.Dialogue
             Texture2D imageHolder = Owner.LoadTexture(image);
             sprite = new SpriteSheet(imageHolder, new SVector2(1, 1));
 
-            j = pos;
+            position = pos;
             rotation = 0f;
-            k = Vector2.One;
+            scale = Vector2.One;
             color = Color.White;
             visibility = 1f;
             visible = true;
@@ -121,7 +121,7 @@ namespace MRPG.Dialogue
         {
             if (visible == true)
             {
-                (sprite).Draw(spriteBatch, 0, j, color, rotation, k);
+                (sprite).Draw(spriteBatch, 0, position, color, rotation, scale);
             }
         }
 

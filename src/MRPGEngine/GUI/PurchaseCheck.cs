@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Graphics;
 
 using MRPG.Event;
 using MRPG.Input;
-using MRPG.Util;
 
 namespace MRPG.GUI
 {

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 
-using MRPG.Util;
-using MRPG.Render;
 
 namespace MRPG.GUI
 {
@@ -33,7 +31,7 @@ namespace MRPG.GUI
         /// <returns>An integer saying which style to use.</returns>
         public int StyleToUse(int percent)
         {
-            int s = Percent_Above.Count - 1;
+            int s = Percent_Above.Count(above => percent < above);
             return s;
         }
     }

@@ -103,6 +103,15 @@ namespace MRPG
         /// <param name="mrpgo">ParamArray of Objects</param>
         public static void AppendObjectList(params MRPGObject[] mrpgo)
         {
+            foreach (MRPGObject o in mrpgo)
+            {
+                if (o != null)
+                {
+                    o.Owner.AddObject(o);
+                    if (o is MRPGDrawableObject)
+                        o.Owner.AddDrawObject((MRPGDrawableObject)o);
+                }
+            }
         }
 
         /// <summary>
@@ -111,6 +120,12 @@ namespace MRPG
         /// <param name="id">ParamArray of Object IDs</param>
         public static void DetachObjectList(params int[] id)
         {
+            foreach (int i in id)
+            {
+                MRPGObject o = SearchForObjectID(i);
+                if (o != null)
+                    o.Owner.objectsToRemove.Add(o);
+            }
         }
 
         /// <summary>
@@ -176,6 +191,17 @@ namespace MRPG
         /// <returns>The first object with the given name</returns>
         public static MRPGObject SearchForObjectID(int id)
         {
+            foreach (Scene scene in Scenes)
+            {
+                foreach (MRPGObject o in scene.SceneObjects)
+                {
+                    if (o.ID == id)
+                    {
+                        return o;
+                    }
+                }
+            }
+
             return null;
         }
     }
@@ -214,6 +240,15 @@ namespace MRPG
             AssociatedPlayers = associatedPlayers;
             SpawnPoints = spawnPoints;
             ActionDirectiveBool = adb;
+        }
+
+        /// <summary>
+        /// A scene for the alpha player, at spawn point 0
+        /// </summary>
+        /// <param name="sceneCode">Scene code reference</param>
+        public SceneToLoad(string sceneCode)
+            : this(sceneCode, new List<Player> { PlayerManager.PlayerAlpha }, new List<int> { 0 }, false)
+        {
         }
     }
 }

@@ -46,11 +46,11 @@ namespace MRPG.RougePuzzle
         {
             get
             {
-                return j;
+                return position;
             }
             set
             {
-                j = value;
+                position = value;
             }
         }
 
@@ -162,11 +162,11 @@ namespace MRPG.RougePuzzle
             Texture2D imageHolder = Owner.LoadTexture(image);
             sprite = new SpriteSheet(imageHolder, imageTiles);
 
-            j = pos;
+            position = pos;
             visibility = 1f;
             visible = true;
             rotation = 0f;
-            k = Vector2.One;
+            scale = Vector2.One;
             animation = new Animate(animations, 10, false);
             movementSpeed = speed;
             snapDistance = snap;
@@ -188,11 +188,11 @@ namespace MRPG.RougePuzzle
             Texture2D imageHolder = Owner.LoadTexture(image);
             sprite = new SpriteSheet(imageHolder, imageTiles);
 
-            j = pos;
+            position = pos;
             visibility = 1f;
             visible = true;
             rotation = 0f;
-            k = Vector2.One;
+            scale = Vector2.One;
             animation = new Animate(animations, 10, false);
             movementSpeed = speed;
             snapDistance = snap;
@@ -212,91 +212,91 @@ namespace MRPG.RougePuzzle
             if (moving == true)
             {
                 // move to right
-                if (j.X < positionToMoveTo.X)
+                if (position.X < positionToMoveTo.X)
                 {
                     // snap
-                    float distanceSnap = positionToMoveTo.X - j.X;
+                    float distanceSnap = positionToMoveTo.X - position.X;
                     if (distanceSnap <= snapDistance)
                     {
-                        j.X = positionToMoveTo.X;
+                        position.X = positionToMoveTo.X;
                     }
                     else
                     {
-                        j.X += (movementSpeed * speedMultiply);
+                        position.X += (movementSpeed * speedMultiply);
                     }
 
                     // set to exact position
-                    if (j.X >= positionToMoveTo.X)
+                    if (position.X >= positionToMoveTo.X)
                     {
-                        j.X = positionToMoveTo.X;
+                        position.X = positionToMoveTo.X;
                     }
                 }
                 // move to left
                 else
                 {
                     // snap
-                    float distanceSnap = j.X - positionToMoveTo.X;
+                    float distanceSnap = position.X - positionToMoveTo.X;
                     if (distanceSnap <= snapDistance)
                     {
-                        j.X = positionToMoveTo.X;
+                        position.X = positionToMoveTo.X;
                     }
                     else
                     {
-                        j.X -= (movementSpeed * speedMultiply);
+                        position.X -= (movementSpeed * speedMultiply);
                     }
 
                     // set to exact position
-                    if (j.X <= positionToMoveTo.X)
+                    if (position.X <= positionToMoveTo.X)
                     {
-                        j.X = positionToMoveTo.X;
+                        position.X = positionToMoveTo.X;
                     }
                 }
 
                 // move down
-                if (j.Y < positionToMoveTo.Y)
+                if (position.Y < positionToMoveTo.Y)
                 {
                     // snap
-                    float distanceSnap = positionToMoveTo.Y - j.Y;
+                    float distanceSnap = positionToMoveTo.Y - position.Y;
                     if (distanceSnap <= snapDistance)
                     {
-                        j.Y = positionToMoveTo.Y;
+                        position.Y = positionToMoveTo.Y;
                     }
                     else
                     {
-                        j.Y += (movementSpeed * speedMultiply);
+                        position.Y += (movementSpeed * speedMultiply);
                     }
 
                     // set to exact position
-                    if (j.Y >= positionToMoveTo.Y)
+                    if (position.Y >= positionToMoveTo.Y)
                     {
-                        j.Y = positionToMoveTo.Y;
+                        position.Y = positionToMoveTo.Y;
                     }
                 }
                 // move up
                 else
                 {
                     // snap
-                    float distanceSnap = j.Y - positionToMoveTo.Y;
+                    float distanceSnap = position.Y - positionToMoveTo.Y;
                     if (distanceSnap <= snapDistance)
                     {
-                        j.Y = positionToMoveTo.Y;
+                        position.Y = positionToMoveTo.Y;
                     }
                     else
                     {
-                        j.Y -= (movementSpeed * speedMultiply);
+                        position.Y -= (movementSpeed * speedMultiply);
                     }
 
                     // set to exact position
-                    if (j.Y <= positionToMoveTo.Y)
+                    if (position.Y <= positionToMoveTo.Y)
                     {
-                        j.Y = positionToMoveTo.Y;
+                        position.Y = positionToMoveTo.Y;
                     }
                 }
 
 
 
                 // if they match
-                if (j.Equals(positionToMoveTo))
+                if (position.Equals(positionToMoveTo))
                 {
                     moving = false;
                     animation.Pause();
@@ -318,7 +318,7 @@ namespace MRPG.RougePuzzle
         {
             if (visible == true)
             {
-                (sprite).Draw(spriteBatch, animation.AnimateSprite(), j, Color.White * visibility, 0f, Vector2.One);
+                (sprite).Draw(spriteBatch, animation.AnimateSprite(), position, Color.White * visibility, 0f, Vector2.One);
             }
         }
 

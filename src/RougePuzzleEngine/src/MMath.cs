@@ -34,7 +34,8 @@ namespace MRPG
 
         public static float RandomFloat(int minimum, int maximum, int floatingPercision)
         {
-            float finishedFloat = (float)0.0;
+            float precision = (float)Math.Pow(10, floatingPercision);
+            float finishedFloat = RandomInt((int)(minimum * precision), (int)(maximum * precision)) / precision;
             return finishedFloat;
         }
     }

@@ -5,9 +5,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using EasyStorage;
 using MRPG;
-using MRPG.Collision;
 using MRPG.Input;
-using MRPG.Prefab;
 using MRPG.GUI;
 
 namespace MRPG.GUI

@@ -3,7 +3,6 @@ using System.Timers;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using MRPG;
-using MRPG.Collision;
 
 namespace MRPG.RougePuzzle
 {

@@ -30,6 +30,9 @@ namespace MRPG.RougePuzzle
         MonsterCC,
 
         /// <summary>The RougePuzzleBoss01Avatar type.</summary>
-        Boss01 = 11
+        Boss01 = 11,
+
+        /// <summary>No avatar.</summary>
+        None
     }
 }

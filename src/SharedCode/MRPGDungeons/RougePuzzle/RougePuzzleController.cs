@@ -2554,7 +2554,7 @@ namespace MRPG.RougePuzzle
                                 if (SVector2.Equals(new SVector2[] { o.MapPosition, new SVector2(i, j) }))
                                 {
                                     occupied = true;
-                                    if (map.Tile[i, j].TileColor == ColorCode.White)
+                                    if (map.Tile[i, j].TileColor == RougePuzzleColor.Normal)
                                     {
                                         if (map.Tile[i, j].BSTS == ButtonSwitchToggleState.OffRight)
                                         {
@@ -2595,7 +2595,7 @@ namespace MRPG.RougePuzzle
                             {
                                 if (SVector2.Equals(new SVector2[] { o.MapPosition, new SVector2(i, j) }))
                                 {
-                                    if (map.Tile[i, j].TileColor == ColorCode.White)
+                                    if (map.Tile[i, j].TileColor == RougePuzzleColor.Normal)
                                     {
                                         if (map.Tile[i, j].BSTS == ButtonSwitchToggleState.OffRight)
                                         {
@@ -2625,7 +2625,7 @@ namespace MRPG.RougePuzzle
                                     if (map.Tile[i,j].occupant != o.ID)
                                     {
                                         map.Tile[i, j].occupant = o.ID;
-                                        if (map.Tile[i, j].TileColor == ColorCode.White)
+                                        if (map.Tile[i, j].TileColor == RougePuzzleColor.Normal)
                                         {
                                             if (map.Tile[i, j].BSTS == ButtonSwitchToggleState.OffRight)
                                             {
