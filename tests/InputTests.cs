@@ -12,6 +12,7 @@ namespace MRPG.Tests
         {
             bool pressed = false, pressedLater = true, held = false, heldAfterRelease = true;
 
+            GameThread.Frames(5);
             GameThread.Hold(Keys.NumPad7);
             GameThread.Run(g => pressed = InputManager.KeyPressed(Keys.NumPad7));
             GameThread.Run(g => { pressedLater = InputManager.KeyPressed(Keys.NumPad7); held = InputManager.KeyDown(Keys.NumPad7); });

@@ -18,9 +18,15 @@ namespace MRPG.Screens
             {
                 case "Title":
                     return TitleScreen.Create();
+                case "EnigmaDungeonsLevelSelect":
+                    return LevelSelectScreen.Create();
+                case "HighScores":
+                    return HighScoresScreen.Create();
                 case "Dialogue01":
                     return DialogueScreen.Create();
             }
+            if (LevelLoader.LevelCodes().Contains(sceneCode))
+                return LevelLoader.Load(sceneCode);
             return null;
         }
     }

@@ -169,6 +169,8 @@ namespace MRPG.GUI
                     if (InputManager.KeyPressed(Keys.Right))
                     {
                         Increment = true;
+                        IncrementDecrementCountFrom = 200;
+                        IncrementDecrementCount = 0;
                     }
 
                     foreach (Player p in PlayerManager.Players)
@@ -193,7 +195,7 @@ namespace MRPG.GUI
 
                         if (InputManager.KeyDown(Keys.Right))
                         {
-                            Increment = true;
+                            increments.Add(true);
                         }
                         foreach (Player p in PlayerManager.Players)
                         {
@@ -250,6 +252,8 @@ namespace MRPG.GUI
                     if (InputManager.KeyPressed(Keys.Left))
                     {
                         Decrement = true;
+                        IncrementDecrementCountFrom = 200;
+                        IncrementDecrementCount = 0;
                     }
 
                     foreach (Player p in PlayerManager.Players)
@@ -274,7 +278,7 @@ namespace MRPG.GUI
 
                         if (InputManager.KeyDown(Keys.Left))
                         {
-                            Increment = true;
+                            decrements.Add(true);
                         }
                         foreach (Player p in PlayerManager.Players)
                         {

@@ -35,6 +35,8 @@ namespace MRPG.GUI
             positionToMoveTo = relativePosition;
             rotation = 0;
             scale = Vector2.One;
+            visible = true;
+            visibility = 1;
 
             Animation = new Animate(animations, animationSpeed, pauseAtAnimationEnd);
             movementSpeed = speed;
@@ -113,7 +115,8 @@ namespace MRPG.GUI
 
         public override void Draw(SpriteBatch spriteBatch)
         {
-            sprite.Draw(spriteBatch, frameToDraw, (position + PositionAdjust), Color.White, rotation, scale);
+            if (visible)
+                sprite.Draw(spriteBatch, frameToDraw, (position + PositionAdjust), Color.White * visibility, rotation, scale);
         }   //  End of the Draw Method
 
         public override void PreRender()

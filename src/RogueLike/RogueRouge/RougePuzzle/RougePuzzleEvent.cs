@@ -44,7 +44,7 @@ namespace MRPG.RougePuzzle
 
                     case RougePuzzleEventType.Exit:
                         {
-                            PlayerManager.PlayerAlpha.ChangeSceneActivity(PlayerManager.PlayerAlpha.ActiveScenes.FirstOrDefault(n => n.Name == Controller.Owner.Name), false);
+                            GameManager.ScenesToUnload.Add(Controller.Owner);
                             List<Player> alpha = new List<Player>();
                             alpha.Add(PlayerManager.PlayerAlpha);
                             List<int> def = new List<int>();
