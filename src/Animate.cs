@@ -138,7 +138,7 @@ namespace MRPG
         public void ChangeAnimationFramesPerSecond(int fps)
         {
             framesPerSecond = fps;
-            countTo = 100 / (int)(framesPerSecond * speed);
+            countTo = (int)(100 / (framesPerSecond * speed));
         }
         /// <summary>
         /// Slows down or speeds up the animation, fps is FPS to slow down or speed up
@@ -147,7 +147,7 @@ namespace MRPG
         public void ChangeAnimationSpeed(float spd)
         {
             speed = spd;
-            countTo = 100 / (int)(framesPerSecond * speed);
+            countTo = (int)(100 / (framesPerSecond * speed));
         }
         /// <summary>
         /// Allows for speeding up, slowing down of the sprite and changing the FPS to be more accurate
@@ -158,7 +158,7 @@ namespace MRPG
         {
             framesPerSecond = fps;
             speed = spd;
-            countTo = 100 / (int)(framesPerSecond * speed);
+            countTo = (int)(100 / (framesPerSecond * speed));
         }
         /// <summary>
         /// Change animation

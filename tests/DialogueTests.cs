@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using MRPG.Dialogue;
 using MRPG.RougePuzzle;
@@ -65,6 +66,25 @@ namespace MRPG.Tests
             Assert.True(back);
             Assert.True(gone);
             Assert.Equal(new List<float> { 0.5f, 0.5f }, blocks);
+        }
+
+        [Fact]
+        public void AvatarFadesToTheBrightnessItIsSet()
+        {
+            Color faded = Color.White;
+
+            GameThread.Run(g =>
+            {
+                Scene scene = new Scene(ScenePlacementType.GUI);
+                DialogueAvatar avatar = new DialogueAvatar(scene, "Images\\\\Dialogue\\\\avatarHero", Vector2.Zero, 0);
+                avatar.brightnessSet = 0.5f;
+                for (int i = 0; i < 60; i++)
+                    avatar.Process();
+                faded = avatar.ObjectColor;
+                GameManager.Scenes.Remove(scene);
+            });
+
+            Assert.Equal(Operators.PercentColor(Color.White, 0.5f), faded);
         }
     }
 }

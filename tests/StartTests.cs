@@ -77,6 +77,81 @@ namespace MRPG.Tests
         }
 
         [Fact]
+        public void SearchByNameFindsTheFirstSceneAndObjectOfThatName()
+        {
+            Scene first = null;
+            Image firstImage = null;
+            MRPGObject found = null;
+
+            GameThread.Run(g =>
+            {
+                foreach (Scene scene in new[] { first = new Scene(ScenePlacementType.GUI), new Scene(ScenePlacementType.GUI) })
+                {
+                    scene.Name = "Twins";
+                    for (int i = 0; i < 2; i++)
+                        new Image(scene, "Debug\\\\blank", Vector2.Zero, 0f, Vector2.One).Name = "Twin";
+                }
+                firstImage = (Image)first.objectsToAdd[0];
+            });
+            GameThread.Run(g =>
+            {
+                found = GameManager.SearchSceneForFirstObjectName("Twins", "Twin");
+                GameManager.Scenes.RemoveAll(s => s.Name == "Twins");
+            });
+
+            Assert.Same(firstImage, found);
+        }
+
+        [Fact]
+        public void AnimationSlowedBelowOneFramePerTickStillAdvances()
+        {
+            Animate animation = new Animate(new int[][] { new int[] { 0, 1 } }, 5, false);
+            animation.Play();
+            animation.ChangeAnimationSpeed(0.1f);
+
+            List<int> frames = Enumerable.Range(0, 200).Select(i => animation.AnimateSprite()).ToList();
+
+            Assert.Equal(199, frames.Count(f => f == 0));
+            Assert.Equal(1, frames.Last());
+        }
+
+        [Fact]
+        public void ParticleKeepsTheAnimationAndTheEffectsItIsGiven()
+        {
+            Animate animation = new Animate(new int[][] { new int[] { 3 } }, 1, false);
+            List<ImageEffect> effects = new List<ImageEffect>();
+
+            Particle animated = new Particle(Vector2.Zero, Vector2.Zero, Vector2.One, 0, 1, 10, animation, 0, Color.White);
+            Particle withEffects = new Particle(Vector2.Zero, Vector2.Zero, Vector2.One, 0, 1, 10, 0, Color.White, effects);
+
+            Assert.Same(animation, animated.Animation);
+            Assert.Same(effects, withEffects.Effects);
+            Assert.Equal(9, withEffects.Animation.AnimationSetsReference[0].Length);
+        }
+
+        [Fact]
+        public void CameraReachesAFarTargetAndAHalfScreenCameraCentresAndScalesToItsHalf()
+        {
+            Matrix far = Matrix.Identity, left = Matrix.Identity;
+
+            GameThread.Run(g =>
+            {
+                Camera2D camera = new Camera2D(null);
+                for (int i = 0; i < 10; i++)
+                    camera.Update(new Vector2(3000, 0));
+                far = camera.ViewMatrix;
+                Camera2D half = new Camera2D(null, CameraScreenPosition.Left);
+                half.Update(Vector2.Zero);
+                left = half.ViewMatrix;
+            });
+
+            float scale = (float)GameProperties.ScreenWidth / GameProperties.DesignScreenWidth;
+            Assert.Equal(GameProperties.ScreenWidth / 2f - 3000 * scale, far.Translation.X, 1);
+            Assert.Equal(new Vector3(GameProperties.ScreenWidth / 4, GameProperties.ScreenHeight / 2, 0), left.Translation);
+            Assert.Equal(scale / 2, left.M11, 4);
+        }
+
+        [Fact]
         public void WholePercentGivesTheSameStyleAsTheFraction()
         {
             SafetyFillStyle style = new SafetyFillStyle { Percent_Above = new List<int> { 25, 50, 75 } };
@@ -110,6 +185,26 @@ namespace MRPG.Tests
             Assert.True(playing);
             Assert.Equal(0.4f, music, 3);
             Assert.Equal(0.7f, effects, 3);
+        }
+
+        [Fact]
+        public void PlayedThreeDSoundIsPlacedByItsEmitterAndListener()
+        {
+            float distance = 0;
+
+            GameThread.Run(g =>
+            {
+                Scene scene = new Scene(ScenePlacementType.GUI);
+                Image emitter = new Image(scene, "Debug\\\\blank", new Vector2(300, 400), 0f, Vector2.One);
+                Image listener = new Image(scene, "Debug\\\\blank", Vector2.Zero, 0f, Vector2.One);
+                AudioSoundEffect sound = new AudioSoundEffect("Placed", "MenuSelect", emitter, listener);
+                sound.Play();
+                sound.Process();
+                distance = ((Cue)typeof(AudioSoundEffect).GetField("cue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sound)).GetVariable("Distance");
+                GameManager.Scenes.Remove(scene);
+            });
+
+            Assert.Equal(500, distance, 3);
         }
 
         [Fact]

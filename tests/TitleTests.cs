@@ -104,6 +104,27 @@ namespace MRPG.Tests
         }
 
         [Fact]
+        public void PressingAgainBeforeTheSaveDeviceIsChosenMakesNoSecondDevice()
+        {
+            PressStartDirective pressStart = Load<PressStartDirective>("Title").Single();
+            int before = 0, made = 0;
+
+            GameThread.Run(g => before = g.Components.OfType<SharedSaveDevice>().Count());
+            GameThread.Hold(Keys.G);
+            GameThread.Until(() =>
+            {
+                if (GameManager.GameReference.Components.OfType<SharedSaveDevice>().Count() == before)
+                    return false;
+                pressStart.Process();
+                return true;
+            });
+            GameThread.Release(Keys.G);
+            GameThread.Run(g => made = g.Components.OfType<SharedSaveDevice>().Count() - before);
+
+            Assert.Equal(1, made);
+        }
+
+        [Fact]
         public void MenuWrapsBothWaysAndSkipsTheUnselectableItem()
         {
             GameMenu menu = StartTitle()[0];

@@ -77,6 +77,9 @@ namespace MRPG
         {
             if (!cue.IsPlaying)
             {
+                // A 3D cue is positioned only if Apply3D comes before its first Play
+                if (Is3D)
+                    cue.Apply3D(listener, emitter);
                 cue.Play();
             }
 

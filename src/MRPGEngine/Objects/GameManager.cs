@@ -143,6 +143,7 @@ namespace MRPG
                 if (scene.Name == sceneName)
                 {
                     s = scene;
+                    break;
                 }
             }
 
@@ -154,6 +155,7 @@ namespace MRPG
                     if (o.Name == objectName)
                     {
                         obj = o;
+                        break;
                     }
                 }
                 return obj;

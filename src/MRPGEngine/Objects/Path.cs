@@ -74,8 +74,11 @@ namespace MRPG
             Visibility = visibility;
             LifeTimeRemaining = life;
             Animation = animation;
-            int[][] x = new int[1][] { new int[] { 0, 1, 2, 3, 4, 5, 6, 7, 8 } };
-            Animation = new Animate(x, 24, false);
+            if (Animation == null)
+            {
+                int[][] x = new int[1][] { new int[] { 0, 1, 2, 3, 4, 5, 6, 7, 8 } };
+                Animation = new Animate(x, 24, false);
+            }
             Animation.Play();
             Frame = startingFrame;
             ParticleColor = particleColor;
@@ -99,7 +102,7 @@ namespace MRPG
         /// <param name="particleColor">Particle color</param>
         /// <param name="effect">ImageEffect to use for the particles</param>
         public Particle(Vector2 position, Vector2 velocity, Vector2 scale, float rotation, float visibility, int life, int startingFrame, Color particleColor, List<ImageEffect> effect)
-            : this(position, velocity, scale, rotation ,visibility, life, null, startingFrame, particleColor, null)
+            : this(position, velocity, scale, rotation ,visibility, life, null, startingFrame, particleColor, effect)
         {
         }
 

@@ -52,12 +52,14 @@ namespace MRPG.GUI
         {
             Active = true;
             visible = true;
+            HasInitiated = false;
         }
 
         EasyStorage.IAsyncSaveDevice saveDevice;
 
         void SaveDeviceCreation(int player)
         {
+            HasInitiated = true;
             EasyStorage.SharedSaveDevice saveDeviceShared = new SharedSaveDevice();
             GameManager.GameReference.Components.Add(saveDeviceShared);
             saveDevice = saveDeviceShared;

@@ -29,6 +29,7 @@ namespace MRPG.Dialogue
             moveToPosition = new Vector2(0, 0);
             brightnessSet = 1;
             currentBrightness = 1;
+            brightnessSpeed = 0.01f;
             animated = false;
             InitializeDraw();
         }

@@ -141,6 +141,10 @@ namespace MRPG
                     view = new Viewport(GameProperties.ScreenWidth / 2, GameProperties.ScreenHeight / 2, GameProperties.ScreenWidth / 2, GameProperties.ScreenHeight / 2);
                     break;
 
+                default:
+                    SetCameraSizePosition();
+                    cameraSize = new SVector2(view.Width, view.Height);
+                    break;
             };
 
             cameraPosition = Vector2.Zero;
@@ -166,7 +170,7 @@ namespace MRPG
             if (!staticCamera)
             {
                 //Interpolate the camera position to the player's position.  This can be changed later.
-                Vector2 pos = Vector2.Lerp(cameraPosition, positionToMoveTo, (cameraFollowPower * Vector2.Distance(cameraPosition, positionToMoveTo)));
+                Vector2 pos = Vector2.Lerp(cameraPosition, positionToMoveTo, MathHelper.Min(1, cameraFollowPower * Vector2.Distance(cameraPosition, positionToMoveTo)));
                 cameraPosition = new Vector2(pos.X, pos.Y);
 
                 //Calculate the view matrix
@@ -185,9 +189,13 @@ namespace MRPG
                 switch (cameraScreenPosition)
                 {
                     case CameraScreenPosition.Full:
+                    case CameraScreenPosition.Top:
+                    case CameraScreenPosition.Bottom:
                         denominater = 1;
                         break;
 
+                    case CameraScreenPosition.Left:
+                    case CameraScreenPosition.Right:
                     case CameraScreenPosition.TopLeft:
                     case CameraScreenPosition.TopRight:
                     case CameraScreenPosition.BottomLeft:
@@ -221,9 +229,13 @@ namespace MRPG
                 switch (cameraScreenPosition)
                 {
                     case CameraScreenPosition.Full:
+                    case CameraScreenPosition.Top:
+                    case CameraScreenPosition.Bottom:
                         denominater = 1;
                         break;
 
+                    case CameraScreenPosition.Left:
+                    case CameraScreenPosition.Right:
                     case CameraScreenPosition.TopLeft:
                     case CameraScreenPosition.TopRight:
                     case CameraScreenPosition.BottomLeft:
