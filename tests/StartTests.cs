@@ -45,7 +45,7 @@ namespace MRPG.Tests
         {
             Scene scene = null;
             Image image = null;
-            MRPGObject found = null;
+            MRPGObject found = null, none = null;
             bool detached = false, appended = false;
 
             GameThread.Run(g =>
@@ -57,6 +57,7 @@ namespace MRPG.Tests
             GameThread.Run(g =>
             {
                 found = GameManager.SearchForObjectID(image.ID);
+                none = GameManager.SearchForObjectID(-1);
                 GameManager.DetachObjectList(image.ID);
             });
             GameThread.Run(g =>
@@ -71,7 +72,7 @@ namespace MRPG.Tests
             });
 
             Assert.Same(image, found);
-            Assert.Null(GameManager.SearchForObjectID(-1));
+            Assert.Null(none);
             Assert.True(detached);
             Assert.True(appended);
         }
