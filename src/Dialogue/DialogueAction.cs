@@ -26,7 +26,7 @@ namespace MRPG.Dialogue
         private int ActionDirectiveInteger2;
 
         //A float
-        private float ActionDiretiveFloat;
+        private float ActionDirectiveFloat;
 
         //A string
         private string ActionDirectiveString;
@@ -51,7 +51,7 @@ namespace MRPG.Dialogue
             Owner = dc;
             Type = type;
             ActionDirectiveInteger = adi;
-            ActionDiretiveFloat = adf;
+            ActionDirectiveFloat = adf;
             ActionDirectiveString = ads;
 
         }
@@ -131,7 +131,7 @@ namespace MRPG.Dialogue
                 //Selects an avatar and causes it to dim
                 case DialogueActionType.AvatarSetDark:
 
-                    Owner.DialogueAvatars[ActionDirectiveInteger].ObjectColor = Operators.PercentColor(Color.White, ActionDiretiveFloat);
+                    Owner.DialogueAvatars[ActionDirectiveInteger].ObjectColor = Operators.PercentColor(Color.White, ActionDirectiveFloat);
 
                     break;
 
@@ -145,7 +145,7 @@ namespace MRPG.Dialogue
                 //Fades a selected scenery to a (highly likely to be) predetermined visibility
                 case DialogueActionType.SceneryFade:
 
-                    Owner.DialogueScenery[ActionDirectiveInteger].visibilitySet = ActionDiretiveFloat;
+                    Owner.DialogueScenery[ActionDirectiveInteger].visibilitySet = ActionDirectiveFloat;
 
                     break;
 
