@@ -46,8 +46,7 @@ namespace MRPG.GUI
                 Actions[i] = new List<GameMenuItemAction>();
             }
 
-            Texture2D image_ = Owner.LoadTexture(image);
-            this.sprite = new SpriteSheet(image_, framesOnSheet);
+            this.sprite = new SpriteSheet(Owner.LoadTexture(image), framesOnSheet);
             RelativePosition = relPos;
             this.position = menuOwner.Position + RelativePosition;
             this.rotation = 0.0f;
