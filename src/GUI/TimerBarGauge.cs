@@ -228,9 +228,7 @@ namespace MRPG.GUI
             GameProperties.GraphicsDeviceReference.SetRenderTarget(null);
             GameProperties.GraphicsDeviceReference.Clear(Color.Black);
 
-            Texture2D FinalImage = NewImage;
-
-            GaugeFillFinalImage = new SpriteSheet(FinalImage, new SVector2(1));
+            GaugeFillFinalImage = new SpriteSheet(NewImage, new SVector2(1));
         }   //  End of the PreRender Method
 
         public bool AbsoluteZeroTime()
