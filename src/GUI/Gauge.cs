@@ -51,7 +51,7 @@ namespace MRPG.GUI
         }
         public float Percent
         {
-            get { return (float)(((float)current / (float)maximum)); }
+            get { return (float)current / (float)maximum; }
         }
         #endregion Accessors
 
