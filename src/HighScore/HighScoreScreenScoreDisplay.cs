@@ -120,8 +120,7 @@ namespace MRPG.HighScore
         /// <param name="numberOffset">The offset from the number to zero.</param>
         private void SetPositions(int numScores, Vector2 nextOffset, Vector2 nameOffset, Vector2 numberOffset)
         {
-            int counter = numScores;
-            counter /= 2;
+            int counter = numScores / 2;
 
             bool xted = false;
 
