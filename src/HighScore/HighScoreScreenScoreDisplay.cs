@@ -122,15 +122,15 @@ namespace MRPG.HighScore
         {
             int counter = numScores / 2;
 
-            bool xted = false;
+            bool evenCount = false;
 
             if (NamePositions.Count % 2 == 0)
             {
-                xted = true;
+                evenCount = true;
                 counter--;
             }
 
-            if (xted)
+            if (evenCount)
             {
                 for (int i = 0; i < numScores; i++)
                 {
