@@ -31,8 +31,7 @@ namespace MRPG.GUI
         /// <returns>An integer saying which style to use.</returns>
         public int StyleToUse(int percent)
         {
-            int s = Percent_Above.Count(above => percent < above);
-            return s;
+            return Percent_Above.Count(above => percent < above);
         }
     }
 }
