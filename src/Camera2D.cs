@@ -175,23 +175,18 @@ namespace MRPG
 
                 //Calculate the view matrix
 
-                float scale;
+                float scale = GameProperties.ScreenWidth;
 
-                scale = 0;
-                scale += (float)GameProperties.ScreenWidth;
-
-                float denominater;
-                denominater = 0;
-                denominater += (float)GameProperties.DesignScreenWidth;
+                float denominator = GameProperties.DesignScreenWidth;
 
 
-                scale /= denominater;
+                scale /= denominator;
                 switch (cameraScreenPosition)
                 {
                     case CameraScreenPosition.Full:
                     case CameraScreenPosition.Top:
                     case CameraScreenPosition.Bottom:
-                        denominater = 1;
+                        denominator = 1;
                         break;
 
                     case CameraScreenPosition.Left:
@@ -200,13 +195,12 @@ namespace MRPG
                     case CameraScreenPosition.TopRight:
                     case CameraScreenPosition.BottomLeft:
                     case CameraScreenPosition.BottomRight:
-                        denominater = 2;
+                        denominator = 2;
                         break;
                 }
-                scale /= denominater;
+                scale /= denominator;
 
-                denominater = (float)cameraZoom;
-                scale *= denominater;
+                scale *= cameraZoom;
 
 
                 Vector2 newPos = new Vector2(cameraPosition.X - cameraSize.X / scale / 2, cameraPosition.Y - cameraSize.Y / scale / 2);
@@ -215,23 +209,18 @@ namespace MRPG
             }
             else
             {
-                float scale;
+                float scale = GameProperties.ScreenWidth;
 
-                scale = 0;
-                scale += (float)GameProperties.ScreenWidth;
-
-                float denominater;
-                denominater = 0;
-                denominater += (float)GameProperties.DesignScreenWidth;
+                float denominator = GameProperties.DesignScreenWidth;
 
 
-                scale /= denominater;
+                scale /= denominator;
                 switch (cameraScreenPosition)
                 {
                     case CameraScreenPosition.Full:
                     case CameraScreenPosition.Top:
                     case CameraScreenPosition.Bottom:
-                        denominater = 1;
+                        denominator = 1;
                         break;
 
                     case CameraScreenPosition.Left:
@@ -240,13 +229,12 @@ namespace MRPG
                     case CameraScreenPosition.TopRight:
                     case CameraScreenPosition.BottomLeft:
                     case CameraScreenPosition.BottomRight:
-                        denominater = 2;
+                        denominator = 2;
                         break;
                 }
-                scale /= denominater;
+                scale /= denominator;
 
-                denominater = (float)cameraZoom;
-                scale *= denominater;
+                scale *= cameraZoom;
 
 
                 Vector2 newPos = new Vector2(cameraPosition.X - cameraSize.X / scale / 2, cameraPosition.Y - cameraSize.Y / scale / 2);
