@@ -43,8 +43,7 @@ namespace MRPG
         public Image(Scene s, string image, Vector2 pos, float rot, Vector2 size)
         {
             this.Owner = s;
-            Texture2D im = Owner.LoadTexture(image);
-            sprite = new SpriteSheet(im, new SVector2(1, 1));
+            sprite = new SpriteSheet(Owner.LoadTexture(image), new SVector2(1, 1));
             position = pos;
             rotation = rot;
             scale = size;
@@ -123,8 +122,7 @@ namespace MRPG
         public AnimatedImage(Scene s, string image, Vector2 pos, float rot, Vector2 size, SVector2 framesOnSheet, int[][] animations, int fps, bool startOnCreation)
         {
             this.Owner = s;
-            Texture2D im = Owner.LoadTexture(image);
-            sprite = new SpriteSheet(im, framesOnSheet);
+            sprite = new SpriteSheet(Owner.LoadTexture(image), framesOnSheet);
             position = pos;
             rotation = rot;
             scale = size;

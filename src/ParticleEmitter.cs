@@ -54,8 +54,7 @@ namespace MRPG
             )
         {
             Owner = s;
-            Texture2D Image = Owner.LoadTexture(image);
-            sprite = new SpriteSheet(Image, framesOnSheet);
+            sprite = new SpriteSheet(Owner.LoadTexture(image), framesOnSheet);
             ParticleAnimation = new Animate(animations, fps,  true);
             position = pos;
             rotation = rot;
@@ -105,8 +104,7 @@ namespace MRPG
             )
         {
             Owner = s;
-            Texture2D Image = Owner.LoadTexture(image);
-            sprite = new SpriteSheet(Image, framesOnSheet);
+            sprite = new SpriteSheet(Owner.LoadTexture(image), framesOnSheet);
             position = pos;
             rotation = rot;
             scale = size;

@@ -99,9 +99,7 @@ namespace MRPG
         {
             Owner = s;
 
-            Texture2D image0 = Owner.LoadTexture(image);
-
-            sprite = new SpriteSheet(image0, spriteSheetTileCount);
+            sprite = new SpriteSheet(Owner.LoadTexture(image), spriteSheetTileCount);
 
             tileType = TileMapTileType.Square;
 
@@ -171,9 +169,7 @@ namespace MRPG
         {
             Owner = s;
 
-            Texture2D image0 = Owner.LoadTexture(image);
-
-            sprite = new SpriteSheet(image0, spriteSheetTileCount);
+            sprite = new SpriteSheet(Owner.LoadTexture(image), spriteSheetTileCount);
 
             tileType = TileMapTileType.Square;
 

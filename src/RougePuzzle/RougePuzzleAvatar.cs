@@ -159,8 +159,7 @@ namespace MRPG.RougePuzzle
             Owner = s;
 
             // loads the texture
-            Texture2D imageHolder = Owner.LoadTexture(image);
-            sprite = new SpriteSheet(imageHolder, imageTiles);
+            sprite = new SpriteSheet(Owner.LoadTexture(image), imageTiles);
 
             position = pos;
             visibility = 1f;
@@ -185,8 +184,7 @@ namespace MRPG.RougePuzzle
             Owner = s;
 
             // loads the texture
-            Texture2D imageHolder = Owner.LoadTexture(image);
-            sprite = new SpriteSheet(imageHolder, imageTiles);
+            sprite = new SpriteSheet(Owner.LoadTexture(image), imageTiles);
 
             position = pos;
             visibility = 1f;

@@ -36,8 +36,7 @@ namespace MRPG.RougePuzzle
                 NeckSegmentPosition[i] = new Vector2(0.0f);
             }
 
-            Texture2D Image = Owner.LoadTexture("Images\\\\Enigma Dungeons\\\\boss01HydraNeck");
-            sprite = new SpriteSheet(Image, new SVector2(1));
+            sprite = new SpriteSheet(Owner.LoadTexture("Images\\\\Enigma Dungeons\\\\boss01HydraNeck"), new SVector2(1));
 				
             position = Vector2.Zero;
             visibility = 1;
