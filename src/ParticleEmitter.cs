@@ -141,11 +141,10 @@ namespace MRPG
         }
         void CreateParticles(int numberToCreate)
         {
-            for (int i = 0; i <= (int)numberToCreate; i++)
+            for (int i = 0; i <= numberToCreate; i++)
             {
-                Vector2 position;
                 Random rnd = new Random(int.Parse(Guid.NewGuid().ToString().Substring(0, 8), System.Globalization.NumberStyles.HexNumber));
-                position = new Vector2(
+                Vector2 position = new Vector2(
                     rnd.Next((int)(-ParticleBatchCreationRange.X) + (int)(this.position.X), (int)ParticleBatchCreationRange.X + (int)(this.position.X)),
                     rnd.Next((int)(-ParticleBatchCreationRange.Y) + (int)(this.position.Y), (int)ParticleBatchCreationRange.Y + (int)(this.position.Y)));
 
@@ -225,7 +224,7 @@ namespace MRPG
                         else
                         {
                             Random rnd = new Random(int.Parse(Guid.NewGuid().ToString().Substring(0, 8), System.Globalization.NumberStyles.HexNumber));
-                            howManyToCreate = (int)Math.Abs(rnd.Next(ParticleBatchSizeMin - 1, ParticleBatchSizeMax + 1));
+                            howManyToCreate = Math.Abs(rnd.Next(ParticleBatchSizeMin - 1, ParticleBatchSizeMax + 1));
                         }
                     }
                     if (howManyToCreate > 0)

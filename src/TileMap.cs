@@ -129,17 +129,15 @@ namespace MRPG
                 tileMapSize = new SVector2((int)width, (int)height);
                 tilePosition = new Vector2[tileMapSize.X, tileMapSize.Y];
 
-                for (int y = (int)tileCount.Y - 1; y >= 0; y--)
-                    for (int x = (int)tileCount.X - 1; x >= 0; x--)
+                for (int y = tileCount.Y - 1; y >= 0; y--)
+                    for (int x = tileCount.X - 1; x >= 0; x--)
                     {
-                        float X = 0;
-                        X += position.X;
+                        float X = position.X;
                         X -= tileMapSize.X / 2;
                         X += tileWidth * x;
                         X += tileWidth / 2;
 
-                        float Y = 0;
-                        Y += position.Y;
+                        float Y = position.Y;
                         Y -= tileMapSize.Y / 2;
                         Y += tileHeight * y;
                         Y += tileHeight / 2;
@@ -199,17 +197,15 @@ namespace MRPG
             tileMapSize = new SVector2((int)width, (int)height);
             tilePosition = new Vector2[tileMapSize.X, tileMapSize.Y];
 
-            for (int y = (int)tileCount.Y - 1; y >= 0; y--)
-                for (int x = (int)tileCount.X - 1; x >= 0; x--)
+            for (int y = tileCount.Y - 1; y >= 0; y--)
+                for (int x = tileCount.X - 1; x >= 0; x--)
                 {
-                    float X = 0;
-                    X += position.X;
+                    float X = position.X;
                     X -= tileMapSize.X / 2;
                     X += tileWidth * x;
                     X += tileWidth / 2;
 
-                    float Y = 0;
-                    Y += position.Y;
+                    float Y = position.Y;
                     Y -= tileMapSize.Y / 2;
                     Y += tileHeight * y;
                     Y += tileHeight / 2;
@@ -285,9 +281,9 @@ namespace MRPG
         {
             if (visible)
             {
-                for (int y = (int)tileCount.Y - 1; y >= 0; y--)
+                for (int y = tileCount.Y - 1; y >= 0; y--)
                 {
-                    for(int x = (int)tileCount.X - 1; x >= 0; x--)
+                    for(int x = tileCount.X - 1; x >= 0; x--)
                     {
                         sprite.Draw(spriteBatch, tileImage[x, y], tilePosition[x, y], Color.White * tileVisibility[x, y] * visibility, 0, scale);
                     }

@@ -53,8 +53,7 @@ namespace MRPG.RougePuzzle
 
             for (int i = 0; i < NeckSegmentPosition.Length; i++)
             {
-                float iv = 0.0f;
-                iv += i;
+                float iv = i;
                 NeckSegmentPosition[i] = Vector2.Lerp(BasePosition, headPosition, (iv / NeckSegmentPosition.Length));
             }
 
