@@ -65,7 +65,7 @@ namespace MRPG
                         if (ActionDirectiveBool == true)
                         {
                             ActionDirectiveFloat += ActionDirectiveFloat_2;
-                            if (ActionDirectiveFloat >= (float)((float)ActionDirectiveInteger))
+                            if (ActionDirectiveFloat >= (float)ActionDirectiveInteger)
                             {
                                 ActionDirectiveFloat = (float)ActionDirectiveInteger;
                                 ActionDirectiveBool = false;
@@ -151,7 +151,7 @@ namespace MRPG
                         ActionDirectiveFloat += ActionDirectiveFloat_2; // adjust for speed
                         
                         // store to adv
-                        ActionDirectiveVector2 = new Vector2((float)(Math.Sin((double)ActionDirectiveFloat) * ActionDirectiveFloat_3), 0);
+                        ActionDirectiveVector2 = new Vector2((float)(Math.Sin(ActionDirectiveFloat) * ActionDirectiveFloat_3), 0);
 
                         // set the adjust
                         Owner.PositionAdjust = ActionDirectiveVector2;
@@ -162,7 +162,7 @@ namespace MRPG
                         ActionDirectiveFloat += ActionDirectiveFloat_2; // adjust for speed
 
                         // store to adv
-                        ActionDirectiveVector2 = new Vector2(0, (float)(Math.Sin((double)ActionDirectiveFloat) * ActionDirectiveFloat_3));
+                        ActionDirectiveVector2 = new Vector2(0, (float)(Math.Sin(ActionDirectiveFloat) * ActionDirectiveFloat_3));
 
                         // set the adjust
                         Owner.PositionAdjust = ActionDirectiveVector2;
@@ -172,8 +172,8 @@ namespace MRPG
                     case ImageEffectType.PositionClockwiseCircle: // PositionClockwiseCircle
                         ActionDirectiveFloat += ActionDirectiveFloat_2; // adjust for speed
 
-                        float cx = (float)(Math.Sin((double)ActionDirectiveFloat) * ActionDirectiveFloat_3);
-                        float cy = (float)(Math.Sin((double)(ActionDirectiveFloat + (Math.PI / 2.0))) * ActionDirectiveFloat_3 * -1);
+                        float cx = (float)(Math.Sin(ActionDirectiveFloat) * ActionDirectiveFloat_3);
+                        float cy = (float)(Math.Sin(ActionDirectiveFloat + (Math.PI / 2.0)) * ActionDirectiveFloat_3 * -1);
 
                         // set the adjust
                         Owner.PositionAdjust = new Vector2(cx, cy);
@@ -183,8 +183,8 @@ namespace MRPG
                     case ImageEffectType.PositionCounterClockWiseCircle: // PositionCounterClockWiseCircle
                         ActionDirectiveFloat += ActionDirectiveFloat_2; // adjust for speed
 
-                        float ccx = (float)(Math.Sin((double)ActionDirectiveFloat) * ActionDirectiveFloat_3 * -1);
-                        float ccy = (float)(Math.Sin((double)(ActionDirectiveFloat + (Math.PI / 2.0))) * ActionDirectiveFloat_3 * -1);
+                        float ccx = (float)(Math.Sin(ActionDirectiveFloat) * ActionDirectiveFloat_3 * -1);
+                        float ccy = (float)(Math.Sin(ActionDirectiveFloat + (Math.PI / 2.0)) * ActionDirectiveFloat_3 * -1);
 
                         // set the adjust
                         Owner.PositionAdjust = new Vector2(ccx, ccy);

@@ -13,7 +13,7 @@ namespace MRPG
        
         public  static float GameAngleFromVector2(Vector2 vector2)
         {
-            return ((float)Math.Atan2((double)-vector2.X, (double)vector2.Y) * -1);
+            return ((float)Math.Atan2(-vector2.X, vector2.Y) * -1);
         }
         public static float RotationFromDegrees(float rotation)
         {

@@ -196,7 +196,7 @@ namespace MRPG
                     else
                     {
                         b.Append("\n" + word + " ");
-                        lineWidth = 0f + size.X + spaceWidth;
+                        lineWidth = size.X + spaceWidth;
                     }
                 }
                 fullText = b.ToString();
