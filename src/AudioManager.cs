@@ -163,15 +163,15 @@ namespace MRPG
         /// <returns>Returns the audiosoundeffect or a null object.</returns>
         static public AudioSoundEffect FindAudio(string audioReference)
         {
-            AudioSoundEffect temp = null;
+            AudioSoundEffect found = null;
             foreach (AudioSoundEffect a in AudioSoundEffectList)
             {
                 if (a.Name == audioReference)
                 {
-                    temp = a;
+                    found = a;
                 }
             }
-            return temp;
+            return found;
         }
 
         ////////////////////////////
@@ -184,16 +184,16 @@ namespace MRPG
         /// <param name="audioReference">The Name of the reference to the Audio file.</param>
         static public void PlayMusic(string audioReference)
         {
-            bool tempBool = false;
+            bool found = false;
             foreach (AudioMusic a in AudioMusicList)
             {
                 if (a.Name == audioReference)
                 {
-                    tempBool = true;
+                    found = true;
                     a.Play();
                 }
             }
-            if (!tempBool)
+            if (!found)
             {
                 AudioMusic audioMusic = new AudioMusic(audioReference, audioReference);
                 audioMusic.Play();

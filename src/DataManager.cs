@@ -152,10 +152,10 @@ namespace MRPG
             {
                 int count = 0;
                 int numValues = LocalHighScore.HighScoreParameters - 1;
-                bool endOfHighScores = true;
+                bool readingHighScores = true;
                 string s = "";
 
-                while (endOfHighScores)
+                while (readingHighScores)
                 {
                     try
                     {
@@ -178,12 +178,12 @@ namespace MRPG
                         }
                         else
                         {
-                            endOfHighScores = false;
+                            readingHighScores = false;
                         }
                     }
                     catch
                     {
-                        endOfHighScores = false;
+                        readingHighScores = false;
                     }
                 }
             }

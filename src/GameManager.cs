@@ -149,16 +149,16 @@ namespace MRPG
 
             if (s != null)
             {
-                MRPGObject obj = null;
+                MRPGObject found = null;
                 foreach (MRPGObject o in s.SceneObjects)
                 {
                     if (o.Name == objectName)
                     {
-                        obj = o;
+                        found = o;
                         break;
                     }
                 }
-                return obj;
+                return found;
             }
 
             return null;

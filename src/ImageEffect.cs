@@ -279,9 +279,9 @@ namespace MRPG
 
                             try // if its a sprite
                             {
-                                AnimatedImage obj = Owner as AnimatedImage;
+                                AnimatedImage animatedImage = Owner as AnimatedImage;
 
-                                obj.Animation.Play(ActionDirectiveInteger,true);
+                                animatedImage.Animation.Play(ActionDirectiveInteger,true);
                             }
                             catch
                             {

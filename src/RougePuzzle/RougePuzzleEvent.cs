@@ -35,10 +35,10 @@ namespace MRPG.RougePuzzle
                             PlayerManager.PlayerAlpha.ChangeSceneActivity(PlayerManager.PlayerAlpha.ActiveScenes.FirstOrDefault(n => n.Name == Controller.Owner.Name), false);
                             List<Player> alpha = new List<Player>();
                             alpha.Add(PlayerManager.PlayerAlpha);
-                            List<int> def = new List<int>();
-                            def.Add(0);
-                            SceneToLoad ball = new SceneToLoad(this.Scene, alpha, def, true);
-                            GameManager.ScenesToLoad.Add(ball);
+                            List<int> spawnPoints = new List<int>();
+                            spawnPoints.Add(0);
+                            SceneToLoad sceneToLoad = new SceneToLoad(this.Scene, alpha, spawnPoints, true);
+                            GameManager.ScenesToLoad.Add(sceneToLoad);
                             break;
                         }
 
@@ -47,10 +47,10 @@ namespace MRPG.RougePuzzle
                             GameManager.ScenesToUnload.Add(Controller.Owner);
                             List<Player> alpha = new List<Player>();
                             alpha.Add(PlayerManager.PlayerAlpha);
-                            List<int> def = new List<int>();
-                            def.Add(0);
-                            SceneToLoad ball = new SceneToLoad(this.Scene, alpha, def, true);
-                            GameManager.ScenesToLoad.Add(ball);
+                            List<int> spawnPoints = new List<int>();
+                            spawnPoints.Add(0);
+                            SceneToLoad sceneToLoad = new SceneToLoad(this.Scene, alpha, spawnPoints, true);
+                            GameManager.ScenesToLoad.Add(sceneToLoad);
                             break;
                         }
                 }
