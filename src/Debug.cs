@@ -56,10 +56,10 @@ namespace MRPG
             debugFont = ContentDebug.Load<SpriteFont>("Debug\\\\fontDebug");
             backdrop = ContentDebug.Load<Texture2D>("Debug\\\\blank");
             titleSafe = ContentDebug.Load<Texture2D>("Debug\\\\titleSafe");
-            debugAreaSize = new Rectangle(0, 0, 1920, 60);
+            debugAreaSize = new Rectangle(0, 0, GameProperties.DesignScreenWidth, 60);
             if (displayButtonPressInformation == true)
             {
-                debugAreaSize = new Rectangle(0, 0, 1920, 128);
+                debugAreaSize = new Rectangle(0, 0, GameProperties.DesignScreenWidth, 128);
             }
         }   //  End of the Debug Constructor
 
@@ -114,15 +114,15 @@ namespace MRPG
        {
          if (displayTitleSafeArea == true)
          {
-             spriteBatch.Draw(titleSafe, new Rectangle(0, 0, 1920, 1080), Color.Black * 0.85f);
+             spriteBatch.Draw(titleSafe, new Rectangle(0, 0, GameProperties.DesignScreenWidth, GameProperties.DesignScreenHeight), Color.Black * 0.85f);
          }
          else
          {
              
-             debugAreaSize = new Rectangle(0, 0, 1920, 096);
+             debugAreaSize = new Rectangle(0, 0, GameProperties.DesignScreenWidth, 096);
              if (displayButtonPressInformation == true)
              {
-                 debugAreaSize = new Rectangle(0, 0, 1920, 160);
+                 debugAreaSize = new Rectangle(0, 0, GameProperties.DesignScreenWidth, 160);
              }
 
              spriteBatch.Draw(backdrop, debugAreaSize, new Color(0f, 0f, 0f, .85f));
