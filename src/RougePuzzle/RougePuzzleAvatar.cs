@@ -316,7 +316,7 @@ namespace MRPG.RougePuzzle
         {
             if (visible == true)
             {
-                (sprite).Draw(spriteBatch, animation.AnimateSprite(), position, Color.White * visibility, 0f, Vector2.One);
+                sprite.Draw(spriteBatch, animation.AnimateSprite(), position, Color.White * visibility, 0f, Vector2.One);
             }
         }
 
