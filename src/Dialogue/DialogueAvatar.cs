@@ -17,8 +17,7 @@ namespace MRPG.Dialogue
             int lay)
         {
             Owner = s;
-            Texture2D Image = Owner.LoadTexture(image);
-            sprite = new SpriteSheet(Image, new SVector2(1));
+            sprite = new SpriteSheet(Owner.LoadTexture(image), new SVector2(1));
             position = pos;
             rotation = 0;
             scale = Vector2.One;

@@ -17,8 +17,7 @@ namespace MRPG.Dialogue
             Owner = s;
             Controller = cont;
 
-            Texture2D imageHolder = Owner.LoadTexture(image);
-            sprite = new SpriteSheet(imageHolder, new SVector2(1, 1));
+            sprite = new SpriteSheet(Owner.LoadTexture(image), new SVector2(1, 1));
 
             position = pos;
             rotation = rot;

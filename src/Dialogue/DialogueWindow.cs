@@ -35,8 +35,7 @@ namespace MRPG.Dialogue
 
             ActiveInput = false;
 
-            Texture2D imageHolder = Owner.LoadTexture(image);
-            sprite = new SpriteSheet(imageHolder, new SVector2(1, 1));
+            sprite = new SpriteSheet(Owner.LoadTexture(image), new SVector2(1, 1));
 
             position = pos;
             rotation = 0f;
@@ -65,8 +64,7 @@ namespace MRPG.Dialogue
 
             ActiveInput = false;
 
-            Texture2D imageHolder = Owner.LoadTexture(image);
-            sprite = new SpriteSheet(imageHolder, new SVector2(1, 1));
+            sprite = new SpriteSheet(Owner.LoadTexture(image), new SVector2(1, 1));
 
             position = pos;
             rotation = 0f;

@@ -20,8 +20,7 @@ namespace MRPG.GUI
             SceneToLoad = sceneToLoad;
             ActionDirectiveBool = adb;
             button = continueButton;
-            Texture2D Image = Owner.LoadTexture(image);
-            sprite = new SpriteSheet(Image, new SVector2(1));
+            sprite = new SpriteSheet(Owner.LoadTexture(image), new SVector2(1));
             position = pos;
             rotation = rot;
             scale = size;

@@ -28,8 +28,7 @@ namespace MRPG.GUI
         {
             MenuOwner = menuOwner;
             Owner = MenuOwner.Owner;
-            Texture2D tempSprite = Owner.LoadTexture(image);
-            sprite = new SpriteSheet(tempSprite, imageTiles);
+            sprite = new SpriteSheet(Owner.LoadTexture(image), imageTiles);
             RelativePosition = relativePosition;
             position = relativePosition + menuOwner.Position;
             positionToMoveTo = relativePosition;

@@ -31,8 +31,7 @@ namespace MRPG.GUI
             Menu = menu;
             Actions = new List<GameMenuItemAction>();
             Purchase = purchase;
-            Texture2D im = Owner.LoadTexture(image);
-            sprite = new SpriteSheet(im, framesOnSheet);
+            sprite = new SpriteSheet(Owner.LoadTexture(image), framesOnSheet);
             position = pos;
             rotation = rot;
             scale = size;

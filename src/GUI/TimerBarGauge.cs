@@ -64,8 +64,7 @@ namespace MRPG.GUI
             Clip = Owner.SceneContent.Load<Effect>("Effects\\\\ClipBlack");
 
             //  Load the Gauge Image Sprite Sheet and Animation Set
-            Texture2D thisImage = Owner.LoadTexture(gaugeImage);
-            sprite = new SpriteSheet(thisImage, framesOnSheet);
+            sprite = new SpriteSheet(Owner.LoadTexture(gaugeImage), framesOnSheet);
             Animation = new Animate(animations, fps, false);
 
             //  Set the Safety Fill Style
@@ -73,8 +72,7 @@ namespace MRPG.GUI
             FillImageVisibility = new List<float>();
             for (int ind = 0; ind <= fillImage.Count - 1; ind++)
             {
-                Texture2D words = Owner.LoadTexture(fillImage[ind]);
-                FillImage.Add(new SpriteSheet(words, new SVector2(framesOnSheetFill.X, framesOnSheetFill.Y)));
+                FillImage.Add(new SpriteSheet(Owner.LoadTexture(fillImage[ind]), new SVector2(framesOnSheetFill.X, framesOnSheetFill.Y)));
                 FillImageVisibility.Add(1.0f);
             }
 

@@ -89,8 +89,7 @@ namespace MRPG.HighScore
 
             foreach (string s2 in titleImage)
             {
-                Texture2D t = Owner.LoadTexture(s2);
-                TitleImage.Add(new SpriteSheet(t, new SVector2(1)));
+                TitleImage.Add(new SpriteSheet(Owner.LoadTexture(s2), new SVector2(1)));
             }
 
 
