@@ -167,7 +167,7 @@ namespace MRPG
 
                  String manyButtons2 = "Player One Gamepad Input: ";
                  ind = 0;
-                 foreach (string state in Input.InputManager.PlayerOneGamePadeStateList)
+                 foreach (string state in Input.InputManager.PlayerOneGamePadStateList)
                  {
                      if (ind == 0)
                      {
@@ -187,7 +187,7 @@ namespace MRPG
 
                  String manyButtons3 = "Player Two Gamepad Input: ";
                  ind = 0;
-                 foreach (string state in Input.InputManager.PlayerTwoGamePadeStateList)
+                 foreach (string state in Input.InputManager.PlayerTwoGamePadStateList)
                  {
                      if (ind == 0)
                      {
@@ -207,7 +207,7 @@ namespace MRPG
 
                  String manyButtons4 = "Player Three Gamepad Input: ";
                  ind = 0;
-                 foreach (string state in Input.InputManager.PlayerThreeGamePadeStateList)
+                 foreach (string state in Input.InputManager.PlayerThreeGamePadStateList)
                  {
                      if (ind == 0)
                      {
@@ -226,7 +226,7 @@ namespace MRPG
 
                  String manyButtons5 = "Player Four Gamepad Input: ";
                  ind = 0;
-                 foreach (string state in Input.InputManager.PlayerFourGamePadeStateList)
+                 foreach (string state in Input.InputManager.PlayerFourGamePadStateList)
                  {
                      if (ind == 0)
                      {

@@ -63,7 +63,7 @@ namespace MRPG
         /// <summary>
         /// Enemies fight on a different screen
         /// </summary>
-        public static readonly bool SeperateBattleScreen = true;
+        public static readonly bool SeparateBattleScreen = true;
 
         /// <summary>
         /// Maximum number of player that can be part of a battle party
@@ -79,7 +79,7 @@ namespace MRPG
         /// The gfraphics device for the game
         /// </summary>
         public static GraphicsDevice GraphicsDeviceReference;
-        public static void SetGrapicsDeviceDeviceReference(GraphicsDevice reference)
+        public static void SetGraphicsDeviceReference(GraphicsDevice reference)
         {
             GraphicsDeviceReference = reference;
         }

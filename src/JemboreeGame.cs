@@ -39,7 +39,7 @@ namespace MRPG
         {
             base.Initialize();
 
-            GameProperties.SetGrapicsDeviceDeviceReference(GraphicsDevice);
+            GameProperties.SetGraphicsDeviceReference(GraphicsDevice);
             GameManager.GameReference = this;
             GameManager.DebugReference = new Debug(Services, this);
             PlayerManager.InitializePlayers();

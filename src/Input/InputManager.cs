@@ -17,16 +17,16 @@ namespace MRPG.Input
         public static List<string> KeyStatesList = new List<string>();
 
         /// <summary>The names of player one's buttons that are down, filled by ButtonProcessingUpdate.</summary>
-        public static List<string> PlayerOneGamePadeStateList = new List<string>();
+        public static List<string> PlayerOneGamePadStateList = new List<string>();
 
         /// <summary>The names of player two's buttons that are down, filled by ButtonProcessingUpdate.</summary>
-        public static List<string> PlayerTwoGamePadeStateList = new List<string>();
+        public static List<string> PlayerTwoGamePadStateList = new List<string>();
 
         /// <summary>The names of player three's buttons that are down, filled by ButtonProcessingUpdate.</summary>
-        public static List<string> PlayerThreeGamePadeStateList = new List<string>();
+        public static List<string> PlayerThreeGamePadStateList = new List<string>();
 
         /// <summary>The names of player four's buttons that are down, filled by ButtonProcessingUpdate.</summary>
-        public static List<string> PlayerFourGamePadeStateList = new List<string>();
+        public static List<string> PlayerFourGamePadStateList = new List<string>();
         #endregion
 
         #region Update
@@ -51,7 +51,7 @@ namespace MRPG.Input
                 KeyStatesList.Add(key.ToString());
             }
 
-            List<string>[] padLists = { PlayerOneGamePadeStateList, PlayerTwoGamePadeStateList, PlayerThreeGamePadeStateList, PlayerFourGamePadeStateList };
+            List<string>[] padLists = { PlayerOneGamePadStateList, PlayerTwoGamePadStateList, PlayerThreeGamePadStateList, PlayerFourGamePadStateList };
             for (int i = 0; i < 4; i++)
             {
                 padLists[i].Clear();
