@@ -15,13 +15,15 @@ namespace MRPG.Tests
 {
     /// <summary>
     /// Runs the one real game of the test run, started as Program.Main starts it, on a thread of its own
-    /// (its OpenGL context and SDL loop live there). A test hands it work that runs inside a frame's Update.
+    /// (its OpenGL context and SDL loop live there); the first work waits for the title it queues at start.
+    /// A test hands it work that runs inside a frame's Update.
     /// </summary>
     public static class GameThread
     {
         static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
         static readonly FieldInfo keyboardKeys = typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static);
         static JemboreeGame game;
+        static bool started;
 
         /// <summary>
         /// Hands the queued work to the game, one piece a frame
@@ -57,6 +59,11 @@ namespace MRPG.Tests
         /// </summary>
         public static void Run(Action<JemboreeGame> action)
         {
+            if (!started)
+            {
+                started = true;
+                Until(() => GameManager.ScenesToLoad.Count == 0);
+            }
             Exception failure = null;
             using (ManualResetEventSlim done = new ManualResetEventSlim())
             {
