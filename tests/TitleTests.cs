@@ -107,22 +107,21 @@ namespace MRPG.Tests
         public void PressingAgainBeforeTheSaveDeviceIsChosenMakesNoSecondDevice()
         {
             PressStartDirective pressStart = Load<PressStartDirective>("Title").Single();
-            int before = 0, first = 0, second = 0;
+            int before = 0, made = 0;
 
             GameThread.Run(g => before = g.Components.OfType<SharedSaveDevice>().Count());
             GameThread.Hold(Keys.G);
             GameThread.Until(() =>
             {
-                first = GameManager.GameReference.Components.OfType<SharedSaveDevice>().Count();
-                if (first == before)
+                if (GameManager.GameReference.Components.OfType<SharedSaveDevice>().Count() == before)
                     return false;
                 pressStart.Process();
-                second = GameManager.GameReference.Components.OfType<SharedSaveDevice>().Count();
                 return true;
             });
             GameThread.Release(Keys.G);
+            GameThread.Run(g => made = g.Components.OfType<SharedSaveDevice>().Count() - before);
 
-            Assert.Equal(first, second);
+            Assert.Equal(1, made);
         }
 
         [Fact]
