@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using EasyStorage;
 using Microsoft.Xna.Framework;
 using MRPG.HighScore;
@@ -51,6 +52,30 @@ namespace MRPG.Tests
             Score loaded = Assert.Single(LocalHighScore.Scores[1]);
             Assert.Equal("Guest", loaded.PlayerName);
             Assert.Equal(new List<int> { 4200 }, loaded.PointValue);
+        }
+
+        [Fact]
+        public void TrimmingCutsEveryScoreTypeToItsFirstEntries()
+        {
+            List<int> counts = null, kept = null;
+            GameThread.Run(g =>
+            {
+                List<List<Score>> saved = LocalHighScore.Scores;
+                LocalHighScore.Scores = new List<List<Score>>();
+                for (int type = 0; type < 3; type++)
+                {
+                    LocalHighScore.AddHighScoreType();
+                    for (int i = 0; i < 4; i++)
+                        LocalHighScore.LoadHighScore("Guest", "Guest.png", type, new List<int> { 40 - i });
+                }
+                LocalHighScore.TrimHighScoreList(2);
+                counts = LocalHighScore.Scores.Select(s => s.Count).ToList();
+                kept = LocalHighScore.Scores[2].Select(s => s.PointValue[0]).ToList();
+                LocalHighScore.Scores = saved;
+            });
+
+            Assert.Equal(new List<int> { 2, 2, 2 }, counts);
+            Assert.Equal(new List<int> { 40, 39 }, kept);
         }
     }
 }

@@ -122,11 +122,11 @@ namespace MRPG.HighScore
 
         public static void TrimHighScoreList(int numberOfHighScores)
         {
-            if (Scores.Count > numberOfHighScores)
+            foreach (List<Score> scoreList in Scores)
             {
-                while (Scores.Count > numberOfHighScores)
+                while (scoreList.Count > numberOfHighScores)
                 {
-                    Scores.RemoveAt(Scores.Count - 1);
+                    scoreList.RemoveAt(scoreList.Count - 1);
                 }
             }
         }
