@@ -257,7 +257,7 @@ namespace MRPG
             {
                 if (alignment == TextAlignment.LeftTop)
                 {
-                    spriteBatch.DrawString(font, currentText, position, color, rotation, Vector2.Zero, new Vector2(1f, 1f), SpriteEffects.None, 0f);
+                    spriteBatch.DrawString(font, currentText, position, color, rotation, Vector2.Zero, scale, SpriteEffects.None, 0f);
                 }
             }
         }

@@ -142,6 +142,60 @@ namespace MRPG.Tests
         }
 
         [Fact]
+        public void WithoutWrapTheSelectionStaysOnTheLastSelectableItemBeforeUnselectableEnds()
+        {
+            GameMenu menu = null;
+            List<int> selections = new List<int>();
+
+            GameThread.Run(g =>
+            {
+                Scene scene = new Scene(ScenePlacementType.GUI);
+                scene.Name = "Ends";
+                PlayerManager.PlayerAlpha.AddActiveScene(scene);
+                PlayerManager.PlayerAlpha.Active = true;
+                menu = new GameMenu(scene, new List<Player> { PlayerManager.PlayerAlpha });
+                menu.Active = true;
+                for (int i = 0; i < 6; i++)
+                    new GameMenuItem(menu, "Debug\\\\blank", new SVector2(1), new int[][] { new int[] { 0 } }, 1, Vector2.Zero, 0).Selectable = i == 2 || i == 3;
+                menu.SetSelection(3);
+            });
+            GameThread.Press(Keys.S);
+            GameThread.Run(g => { selections.Add(menu.CurrentSelection); menu.SetSelection(2); });
+            GameThread.Press(Keys.W);
+            GameThread.Run(g => selections.Add(menu.CurrentSelection));
+
+            Assert.Equal(new[] { 3, 2 }, selections);
+        }
+
+        [Fact]
+        public void RightChangesNothingForAPlayerWhoseScenesLeaveOutTheMenu()
+        {
+            Scene scene = null;
+            int before = 0, after = -1;
+
+            GameThread.Run(g =>
+            {
+                scene = new Scene(ScenePlacementType.GUI);
+                scene.Name = "Elsewhere";
+                PlayerManager.Players[1].AddActiveScene(scene);
+                PlayerManager.PlayerAlpha.Active = true;
+                GameMenu menu = new GameMenu(scene, new List<Player> { PlayerManager.PlayerAlpha });
+                menu.Active = true;
+                GameMenuItem music = new GameMenuItem(menu, "Debug\\\\blank", new SVector2(1), new int[][] { new int[] { 0 } }, 1, Vector2.Zero, 0);
+                music.Actions[(int)GameMenuActionOption.Right].Add(new GameMenuItemAction(music, GameMenuActionType.IncrementUserMusicVolume, false, 1, 0f, Vector2.Zero, ""));
+                AudioManager.UserMusicVolume = before = 50;
+            });
+            GameThread.Press(Keys.D);
+            GameThread.Run(g =>
+            {
+                after = AudioManager.UserMusicVolume;
+                GameManager.ScenesToUnload.Add(scene);
+            });
+
+            Assert.Equal(before, after);
+        }
+
+        [Fact]
         public void HeldRightRaisesTheMusicFasterAndFasterAndBackSavesIt()
         {
             List<GameMenu> menus = StartTitle();
@@ -226,10 +280,28 @@ namespace MRPG.Tests
             Assert.False(notice);
         }
 
+        [Fact]
+        public void TextIsDrawnAtItsScale()
+        {
+            Text text = null;
+            GameThread.Run(g =>
+            {
+                Scene scene = new Scene(ScenePlacementType.GUI);
+                text = new Text(scene, "Fonts\\\\fontGame", "Enigma");
+                text.Process();
+                GameManager.Scenes.Remove(scene);
+            });
+            int plain = Render(text).Count(c => c.R > 200);
+            GameThread.Run(g => text.Scale = new Vector2(2));
+            int doubled = Render(text).Count(c => c.R > 200);
+
+            Assert.True(doubled > 3 * plain, plain + " then " + doubled);
+        }
+
         /// <summary>
-        /// Draws the high score display alone, centred as the scene's camera centres it, and reads the pixels back
+        /// Draws one object alone, centred as the scene's camera centres it, and reads the pixels back
         /// </summary>
-        static Color[] Render(HighScoreScreenScoreDisplay display)
+        static Color[] Render(MRPGDrawableObject display)
         {
             Color[] pixels = new Color[1920 * 1080];
             GameThread.Run(g =>

@@ -171,19 +171,21 @@ namespace MRPG.GUI
                         Increment = true;
                         IncrementDecrementCountFrom = 200;
                         IncrementDecrementCount = 0;
+                        IncrementDecrementPlayer = PlayerManager.PlayerAlpha;
                     }
 
                     foreach (Player p in PlayerManager.Players)
                     {
                         foreach (Player ply in PlayerAllowedInput)
                         {
-                            if (p == ply && p.Active)
+                            if (p == ply && p.Active && p.ActiveScenes.Exists(sc => sc.Name == Owner.Name))
                             {
                                 if (InputManager.ButtonPressed(Buttons.DPadRight, p.XboxPlayer) || InputManager.ButtonPressed(Buttons.LeftThumbstickRight, p.XboxPlayer))
                                 {
                                     Increment = true;
                                     IncrementDecrementCountFrom = 200;
                                     IncrementDecrementCount = 0;
+                                    IncrementDecrementPlayer = p;
                                 }
                             }
                         }
@@ -239,7 +241,7 @@ namespace MRPG.GUI
                                 IncrementDecrementCount = IncrementDecrementCountFrom;
                                 foreach (GameMenuItemAction act in MenuItems[CurrentSelection].Actions[(int)GameMenuActionOption.Right])
                                 {
-                                    act.Act(PlayerManager.PlayerAlpha);
+                                    act.Act(IncrementDecrementPlayer);
                                 }
                             }
                         }
@@ -254,19 +256,21 @@ namespace MRPG.GUI
                         Decrement = true;
                         IncrementDecrementCountFrom = 200;
                         IncrementDecrementCount = 0;
+                        IncrementDecrementPlayer = PlayerManager.PlayerAlpha;
                     }
 
                     foreach (Player p in PlayerManager.Players)
                     {
                         foreach (Player ply in PlayerAllowedInput)
                         {
-                            if (p == ply && p.Active)
+                            if (p == ply && p.Active && p.ActiveScenes.Exists(sc => sc.Name == Owner.Name))
                             {
                                 if (InputManager.ButtonPressed(Buttons.DPadLeft, p.XboxPlayer) || InputManager.ButtonPressed(Buttons.LeftThumbstickLeft, p.XboxPlayer))
                                 {
                                     Decrement = true;
                                     IncrementDecrementCountFrom = 200;
                                     IncrementDecrementCount = 0;
+                                    IncrementDecrementPlayer = p;
                                 }
                             }
                         }
@@ -322,7 +326,7 @@ namespace MRPG.GUI
                                 IncrementDecrementCount = IncrementDecrementCountFrom;
                                 foreach (GameMenuItemAction act in MenuItems[CurrentSelection].Actions[(int)GameMenuActionOption.Left])
                                 {
-                                    act.Act(PlayerManager.PlayerAlpha);
+                                    act.Act(IncrementDecrementPlayer);
                                 }
                             }
                         }
@@ -475,6 +479,10 @@ namespace MRPG.GUI
                 else
                 {
                     CurrentSelection--;
+                    while (CurrentSelection > 0 && !MenuItems[CurrentSelection].Selectable)
+                    {
+                        CurrentSelection--;
+                    }
                 }
             }
             else
@@ -505,6 +513,10 @@ namespace MRPG.GUI
                 else
                 {
                     CurrentSelection++;
+                    while (CurrentSelection < MenuItems.Count - 1 && !MenuItems[CurrentSelection].Selectable)
+                    {
+                        CurrentSelection++;
+                    }
                 }
             }
             else
@@ -620,6 +632,7 @@ namespace MRPG.GUI
         private bool Decrement;
         private int IncrementDecrementCount;
         private int IncrementDecrementCountFrom = 200;
+        private Player IncrementDecrementPlayer;
         #endregion
     }
 }
