@@ -138,6 +138,7 @@ namespace MRPG
         public void ChangeAnimationFramesPerSecond(int fps)
         {
             framesPerSecond = fps;
+            if (framesPerSecond < 1) framesPerSecond = 1;
             countTo = (int)(100 / (framesPerSecond * speed));
         }
         /// <summary>
@@ -157,6 +158,7 @@ namespace MRPG
         public void ChangeAnimationFramesPerSecondSpeed(int fps, float spd)
         {
             framesPerSecond = fps;
+            if (framesPerSecond < 1) framesPerSecond = 1;
             speed = spd;
             countTo = (int)(100 / (framesPerSecond * speed));
         }

@@ -140,7 +140,10 @@ namespace MRPG
             }
 
             if (cue.IsStopped)
+            {
                 Delete = true;
+                cue.Dispose();
+            }
         }
     }
 }

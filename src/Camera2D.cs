@@ -205,7 +205,7 @@ namespace MRPG
 
                 Vector2 newPos = new Vector2(cameraPosition.X - cameraSize.X / scale / 2, cameraPosition.Y - cameraSize.Y / scale / 2);
 
-                viewMatrix = Matrix.Identity * Matrix.CreateRotationZ(cameraRotation) * Matrix.CreateTranslation(new Vector3(-(newPos), 0)) * Matrix.CreateScale(new Vector3(scale));
+                viewMatrix = Matrix.Identity * Matrix.CreateTranslation(new Vector3(-cameraPosition, 0)) * Matrix.CreateRotationZ(cameraRotation) * Matrix.CreateTranslation(new Vector3(cameraPosition - newPos, 0)) * Matrix.CreateScale(new Vector3(scale));
             }
             else
             {
@@ -239,7 +239,7 @@ namespace MRPG
 
                 Vector2 newPos = new Vector2(cameraPosition.X - cameraSize.X / scale / 2, cameraPosition.Y - cameraSize.Y / scale / 2);
 
-                viewMatrix = Matrix.Identity * Matrix.CreateRotationZ(cameraRotation) * Matrix.CreateTranslation(new Vector3(-(newPos), 0)) * Matrix.CreateScale(new Vector3(scale));
+                viewMatrix = Matrix.Identity * Matrix.CreateTranslation(new Vector3(-cameraPosition, 0)) * Matrix.CreateRotationZ(cameraRotation) * Matrix.CreateTranslation(new Vector3(cameraPosition - newPos, 0)) * Matrix.CreateScale(new Vector3(scale));
             }
         }
 
@@ -341,6 +341,7 @@ namespace MRPG
                     view.Y = GameProperties.ScreenHeight / 2;
                     break;
             }
+            cameraSize = new SVector2(view.Width, view.Height);
         }
         #endregion
     }

@@ -64,6 +64,7 @@ namespace MRPG
             visibility = 1;
             visible = true;
             MaxNumberOfParticles = maxParticles;
+            StartingNumberOfParticles = startParticles;
             ParticleBatchSizeMin = particleBatchMin;
             ParticleBatchSizeMax = particleBatchMax;
             ParticleBatchCreationTime = particleBatchCreationTime;
@@ -81,6 +82,7 @@ namespace MRPG
             MountOffset = Vector2.Zero;
             SortRemove = new ParticleToRemoveReverseSorting();
             InitializeDraw();
+            CreateInitialParticles();
         }
 
         public ParticleEmitter(
@@ -113,6 +115,7 @@ namespace MRPG
             visibility = 1;
             visible = true;
             MaxNumberOfParticles = maxParticles;
+            StartingNumberOfParticles = startParticles;
             ParticleBatchSizeMin = particleBatchMin;
             ParticleBatchSizeMax = particleBatchMax;
             ParticleBatchCreationTime = particleBatchCreationTime;
@@ -130,6 +133,7 @@ namespace MRPG
             MountOffset = Vector2.Zero;
             SortRemove = new ParticleToRemoveReverseSorting();
             InitializeDraw();
+            CreateInitialParticles();
         }
 
         void CreateInitialParticles()

@@ -81,6 +81,7 @@ namespace MRPG
                         { drawSceneObjects.Remove((MRPGDrawableObject)sceneObject); }
                         catch { }
                     }
+                    objectsToRemove = new List<MRPGObject>();
 
                     foreach (MRPGObject sceneObject in sceneObjects)
                     {
@@ -98,7 +99,6 @@ namespace MRPG
                         sceneObjects.Add(o);
                     }
                     objectsToAdd = new List<MRPGObject>();
-                    objectsToRemove = new List<MRPGObject>();
 
                     processed = true;
             }

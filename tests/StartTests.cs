@@ -1,10 +1,12 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using MRPG.GUI;
+using MRPG.Script;
 using Xunit;
 
 namespace MRPG.Tests
@@ -46,7 +48,7 @@ namespace MRPG.Tests
             Scene scene = null;
             Image image = null;
             MRPGObject found = null, none = null;
-            bool detached = false, appended = false;
+            bool detached = false, appended = false, detachedWhileInactive = false;
 
             GameThread.Run(g =>
             {
@@ -68,6 +70,13 @@ namespace MRPG.Tests
             GameThread.Run(g =>
             {
                 appended = scene.SceneObjects.Contains(image) && scene.DrawableSceneObjects.Contains(image);
+                PlayerManager.PlayerAlpha.ActiveScenes.Remove(scene);
+                GameManager.DetachObjectList(image.ID);
+            });
+            GameThread.Run(g => PlayerManager.PlayerAlpha.AddActiveScene(scene));
+            GameThread.Run(g =>
+            {
+                detachedWhileInactive = !scene.SceneObjects.Contains(image);
                 GameManager.ScenesToUnload.Add(scene);
             });
 
@@ -75,6 +84,7 @@ namespace MRPG.Tests
             Assert.Null(none);
             Assert.True(detached);
             Assert.True(appended);
+            Assert.True(detachedWhileInactive);
         }
 
         [Fact]
@@ -114,6 +124,11 @@ namespace MRPG.Tests
 
             Assert.Equal(199, frames.Count(f => f == 0));
             Assert.Equal(1, frames.Last());
+
+            Animate unclamped = new Animate(new int[][] { new int[] { 0, 1 } }, 5, false);
+            unclamped.Play();
+            unclamped.ChangeAnimationFramesPerSecond(0);
+            Assert.Contains(1, Enumerable.Range(0, 200).Select(i => unclamped.AnimateSprite()));
         }
 
         [Fact]
@@ -125,15 +140,25 @@ namespace MRPG.Tests
             Particle animated = new Particle(Vector2.Zero, Vector2.Zero, Vector2.One, 0, 1, 10, animation, 0, Color.White);
             Particle withEffects = new Particle(Vector2.Zero, Vector2.Zero, Vector2.One, 0, 1, 10, 0, Color.White, effects);
 
+            int started = 0;
+            GameThread.Run(g =>
+            {
+                Scene scene = new Scene(ScenePlacementType.GUI);
+                ParticleEmitter emitter = new ParticleEmitter(scene, "Debug\\\\blank", new SVector2(1), Vector2.Zero, 0, Vector2.One, 0f, 10, 40, 5, 1, 3, 10, new Vector2(100, 100), 0f, 0f, effects);
+                started = ((List<Particle>)typeof(ParticleEmitter).GetProperty("Particles", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(emitter)).Count;
+                GameManager.Scenes.Remove(scene);
+            });
+
             Assert.Same(animation, animated.Animation);
             Assert.Same(effects, withEffects.Effects);
             Assert.Equal(9, withEffects.Animation.AnimationSetsReference[0].Length);
+            Assert.True(started >= 5);
         }
 
         [Fact]
         public void CameraReachesAFarTargetAndAHalfScreenCameraCentresAndScalesToItsHalf()
         {
-            Matrix far = Matrix.Identity, left = Matrix.Identity;
+            Matrix far = Matrix.Identity, left = Matrix.Identity, turned = Matrix.Identity;
 
             GameThread.Run(g =>
             {
@@ -144,12 +169,20 @@ namespace MRPG.Tests
                 Camera2D half = new Camera2D(null, CameraScreenPosition.Left);
                 half.Update(Vector2.Zero);
                 left = half.ViewMatrix;
+                Camera2D rotated = new Camera2D(null);
+                rotated.CameraRotation = 90;
+                for (int i = 0; i < 10; i++)
+                    rotated.Update(new Vector2(3000, 0));
+                turned = rotated.ViewMatrix;
             });
 
             float scale = (float)GameProperties.ScreenWidth / GameProperties.DesignScreenWidth;
             Assert.Equal(GameProperties.ScreenWidth / 2f - 3000 * scale, far.Translation.X, 1);
             Assert.Equal(new Vector3(GameProperties.ScreenWidth / 4, GameProperties.ScreenHeight / 2, 0), left.Translation);
             Assert.Equal(scale / 2, left.M11, 4);
+            Vector2 centre = Vector2.Transform(new Vector2(3000, 0), turned);
+            Assert.Equal(GameProperties.ScreenWidth / 2f, centre.X, 1);
+            Assert.Equal(GameProperties.ScreenHeight / 2f, centre.Y, 1);
         }
 
         [Fact]
@@ -164,8 +197,9 @@ namespace MRPG.Tests
         [Fact]
         public void CuePlaysAndUserVolumesReachTheCategories()
         {
-            bool playing = false;
+            bool playing = false, released = false;
             float music = 0, effects = 0;
+            AudioSoundEffect played = null;
             FieldInfo volume = typeof(AudioCategory).GetField("_volume", BindingFlags.NonPublic | BindingFlags.Instance);
 
             GameThread.Run(g =>
@@ -174,6 +208,7 @@ namespace MRPG.Tests
                 AudioManager.UserSoundEffectVolume = 70;
                 AudioManager.PlaySoundEffect("MenuSelect");
                 playing = AudioManager.SoundEffectExists("MenuSelect");
+                played = AudioManager.FindAudio("MenuSelect");
             });
             GameThread.Run(g =>
             {
@@ -182,10 +217,13 @@ namespace MRPG.Tests
                 AudioManager.UserMusicVolume = 80;
                 AudioManager.UserSoundEffectVolume = 80;
             });
+            GameThread.Until(() => !AudioManager.AudioSoundEffectList.Contains(played));
+            GameThread.Run(g => released = ((Cue)typeof(AudioSoundEffect).GetField("cue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(played)).IsDisposed);
 
             Assert.True(playing);
             Assert.Equal(0.4f, music, 3);
             Assert.Equal(0.7f, effects, 3);
+            Assert.True(released);
         }
 
         [Fact]
@@ -206,6 +244,18 @@ namespace MRPG.Tests
             });
 
             Assert.Equal(500, distance, 3);
+        }
+
+        [Fact]
+        public void ScriptDebugCommandPrintsItsWholeValue()
+        {
+            StringWriter printed = new StringWriter();
+            TextWriter console = System.Console.Out;
+            System.Console.SetOut(printed);
+            try { ScriptRead.ReadScript("Debug:at 12:30;Debug:done"); }
+            finally { System.Console.SetOut(console); }
+
+            Assert.Equal("at 12:30" + System.Environment.NewLine + "done" + System.Environment.NewLine, printed.ToString());
         }
 
         [Fact]

@@ -214,7 +214,7 @@ namespace MRPG.GUI
 
             for (int ind = FillImage.Count - 1; ind >= 0; ind--)
             {
-                sBatch.Draw(FillImage[ind].SourceImage, new Rectangle(0, 0, GaugeFillCutoutImage.Width, GaugeFillCutoutImage.Height),sprite.SourceRectangles[0],
+                sBatch.Draw(FillImage[ind].SourceImage, new Rectangle(0, 0, GaugeFillCutoutImage.Width, GaugeFillCutoutImage.Height),FillImage[ind].SourceRectangles[0],
                     Color.White * FillImageVisibility[ind], 0, new Vector2(0), SpriteEffects.None, 0f);
             }
             sBatch.Draw(GaugeFillCutoutImage, new Rectangle(0, 0, GaugeFillCutoutImage.Width, GaugeFillCutoutImage.Height), null,

@@ -18,7 +18,7 @@ namespace MRPG.Script
                 if (C != null && C != "" && C.Contains(":"))
                 {
                     string command = C.Split(new char[]{':'})[0];
-                    string value = C.Split(new char[]{':'})[1];
+                    string value = C.Split(new char[]{':'}, 2)[1];
 
                     switch(command)
                     {
