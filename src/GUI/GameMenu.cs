@@ -478,7 +478,6 @@ namespace MRPG.GUI
                 }
                 else
                 {
-                    CurrentSelection--;
                     while (CurrentSelection > 0 && !MenuItems[CurrentSelection].Selectable)
                     {
                         CurrentSelection--;
@@ -512,7 +511,6 @@ namespace MRPG.GUI
                 }
                 else
                 {
-                    CurrentSelection++;
                     while (CurrentSelection < MenuItems.Count - 1 && !MenuItems[CurrentSelection].Selectable)
                     {
                         CurrentSelection++;
